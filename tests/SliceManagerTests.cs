@@ -145,6 +145,7 @@ public class SliceManagerTests {
 		Level.Sprite ("Rope", "hingeObject", -0.1f, 0, 0.1f, 4);
 		Level.Swipe (-3, 2, 3, 2);
 		Assert.Equal (4, GameObject.Find ("Rope_1").GetComponent<HingeJoint2D> ().anchor.y);
+		Assert.Equal (0, GameObject.Find ("Rope_2").GetComponent<HingeJoint2D> ().anchor.y);
 
 		Level.Sprite ("Chain", "hingeObject", 2.9f, 0, 3.1f, 4);
 		Level.Swipe (2, 1, 4, 1);
