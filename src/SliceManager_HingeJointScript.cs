@@ -173,15 +173,14 @@ public class SliceManager_HingeJointScript : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Points are transformed with this component's transform, not the collider's, so results are
-	/// in that frame.
+	/// Points are transformed with the collider's transform, so results are in world space.
 	/// </summary>
 	private Vector2 FindClosest(PolygonCollider2D poly,Vector2 point)
 	{ 
 		float min = Mathf.Infinity; 
 		Vector3 closest= Vector3.zero;
 		foreach(Vector2 p in poly.points){   
-			Vector3 result=transform.TransformPoint(p);
+			Vector3 result=poly.transform.TransformPoint(p);
 			float dist = Vector2.Distance(result, point); 
 			if( dist < min ) {
 				min = dist;  
@@ -195,7 +194,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour
 		float min = Mathf.Infinity; 
 	
 		foreach(Vector2 p in poly.points){   
-			Vector3 result=transform.TransformPoint(p);
+			Vector3 result=poly.transform.TransformPoint(p);
 			float dist = Vector2.Distance(result, point); 
 			if( dist < min ) {
 				min = dist;  				
@@ -209,7 +208,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour
 		foreach(Vector2 p in poly.points)
 		{
 			
-			Vector3 result=transform.TransformPoint(p);
+			Vector3 result=poly.transform.TransformPoint(p);
 			center+=result;
 		}
 		// Divides by zero when the collider has no points.

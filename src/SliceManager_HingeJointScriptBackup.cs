@@ -214,7 +214,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
         // For every point in the polygon
         foreach (Vector2 p in poly.points)
         {
-            Vector3 worldLocalPoint = transform.TransformPoint(p);
+            Vector3 worldLocalPoint = poly.transform.TransformPoint(p);
             // Get the current closest distance
             float dist = Vector2.Distance(worldLocalPoint, point);
 
@@ -239,7 +239,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
         // For every point in the polygon
         foreach (Vector2 p in poly.points)
         {
-            Vector3 worldLocalPoint = transform.TransformPoint(p);
+            Vector3 worldLocalPoint = poly.transform.TransformPoint(p);
             // Get the current closest distance
             float dist = Vector2.Distance(worldLocalPoint, point);
 
@@ -265,7 +265,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
         // For every point in the polygon
         foreach (Vector2 p in poly.points)
         {
-            Vector3 worldLocalPoint = transform.TransformPoint(p);
+            Vector3 worldLocalPoint = poly.transform.TransformPoint(p);
             PolyCenter += worldLocalPoint;
         }
 

@@ -142,6 +142,7 @@ public class SliceManagerTests {
 		manager.numberOfMoves = 2;
 		manager.anchor1 = new Vector2 (0, 4);
 		manager.anchor2 = new Vector2 (0, 0);
+		manager.transform.position = new Vector3 (0, 3, 0);
 		Level.Sprite ("Rope", "hingeObject", -0.1f, 0, 0.1f, 4);
 		Level.Swipe (-3, 2, 3, 2);
 		Assert.Equal (4, GameObject.Find ("Rope_1").GetComponent<HingeJoint2D> ().anchor.y);
