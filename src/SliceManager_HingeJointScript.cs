@@ -112,23 +112,23 @@ public class SliceManager_HingeJointScript : MonoBehaviour
 										
 										Vector2 inAnchor;
 										Vector2 connAnchor;
-										float roundedDistance;
+										float closestAnchorDistance;
 										if(d2 < d1){
-											roundedDistance=d2;
+											closestAnchorDistance=d2;
 											inAnchor =anchor2;
 											connAnchor=connectedAnchor2;
 											
 										}else{
-											roundedDistance=d1;
+											closestAnchorDistance=d1;
 											inAnchor =anchor1;
 											connAnchor=connectedAnchor1;
 											
 										}
 										HingeSliceObjectClass hingeSlice= new HingeSliceObjectClass();
 										hingeSlice.hingeObject=g;
-										hingeSlice.distance=roundedDistance;
+										hingeSlice.distance=closestAnchorDistance;
 										hingeSlice.hingeAnchor=inAnchor;
-										hingeSlice.hingeAncherConnected=connAnchor;
+										hingeSlice.hingeConnectedAnchor=connAnchor;
 										minSliceDistance.Add(hingeSlice);
 									}
 								}
@@ -156,7 +156,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour
 								g.AddComponent<HingeJoint2D> ();
 								Debug.Log("name : "+g.name +",hingeminindex : "+ minIndex);
 								g.GetComponent<HingeJoint2D> ().anchor = minSliceDistance[minIndex].hingeAnchor;
-								g.GetComponent<HingeJoint2D> ().connectedAnchor = minSliceDistance[minIndex].hingeAncherConnected;
+								g.GetComponent<HingeJoint2D> ().connectedAnchor = minSliceDistance[minIndex].hingeConnectedAnchor;
 								g.GetComponent<HingeJoint2D> ().enableCollision= true;
 							}
 						}
@@ -244,6 +244,6 @@ public class SliceManager_HingeJointScript : MonoBehaviour
 		public GameObject hingeObject;
 		public float distance;
 		public Vector2 hingeAnchor;
-		public Vector2 hingeAncherConnected;
+		public Vector2 hingeConnectedAnchor;
 	}
 }

@@ -136,28 +136,28 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
                                 }
                                 else
                                 {
-                                    float closeesAnchorDistance;
+                                    float closestAnchorDistance;
                                     Vector2 thisAnchor;
                                     Vector2 thisConnectedAnchor;
 
                                     if (newDistance2 < newDistance1)
                                     {
-                                        closeesAnchorDistance = newDistance2;
+                                        closestAnchorDistance = newDistance2;
                                         thisAnchor = anchor2;
                                         thisConnectedAnchor = connectedAnchor2;
                                     }
                                     else
                                     {
-                                        closeesAnchorDistance = newDistance1;
+                                        closestAnchorDistance = newDistance1;
                                         thisAnchor = anchor1;
                                         thisConnectedAnchor = connectedAnchor1;
                                     }
 
                                     HingeSliceObjectClass newSlicedObject = new HingeSliceObjectClass();
                                     newSlicedObject.hingeObject = slicedObject;
-                                    newSlicedObject.distance = closeesAnchorDistance;
+                                    newSlicedObject.distance = closestAnchorDistance;
                                     newSlicedObject.hingeAnchor = thisAnchor;
-                                    newSlicedObject.hingeAncherConnected = thisConnectedAnchor;
+                                    newSlicedObject.hingeConnectedAnchor = thisConnectedAnchor;
                                     hingeSliceList.Add(newSlicedObject);
 
                                     Debug.Log("name : " + slicedObject.name + "," + newDistance1 + "," + newDistance2);
@@ -168,15 +168,15 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
                         if (hingeSliceList.Count > 0)
                         {
                             int chosenHingeIndex = 0;
-                            float hingeSliceDistnace = hingeSliceList[0].distance;
+                            float hingeSliceDistance = hingeSliceList[0].distance;
 
                             // Strict less-than keeps the earliest piece on ties. Starting at 0
                             // just re-compares the seed entry, which is harmless.
                             for (int hs = 0; hs < hingeSliceList.Count; hs++)
                             {
-                                if (hingeSliceList[hs].distance < hingeSliceDistnace)
+                                if (hingeSliceList[hs].distance < hingeSliceDistance)
                                 {
-                                    hingeSliceDistnace = hingeSliceList[hs].distance;
+                                    hingeSliceDistance = hingeSliceList[hs].distance;
                                     chosenHingeIndex = hs;
                                     
                                 }
@@ -185,7 +185,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
                             GameObject slicedObject = hingeSliceList[chosenHingeIndex].hingeObject;
                             slicedObject.AddComponent<HingeJoint2D>();
                             slicedObject.GetComponent<HingeJoint2D>().anchor = hingeSliceList[chosenHingeIndex].hingeAnchor;
-                            slicedObject.GetComponent<HingeJoint2D>().connectedAnchor = hingeSliceList[chosenHingeIndex].hingeAncherConnected;
+                            slicedObject.GetComponent<HingeJoint2D>().connectedAnchor = hingeSliceList[chosenHingeIndex].hingeConnectedAnchor;
                             slicedObject.GetComponent<HingeJoint2D>().enableCollision = true;
                         }
                     }
@@ -202,7 +202,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
     }
     #endregion
 
-    #region Costum Methods
+    #region Custom Methods
     /// <summary>
     /// Returns Vector3.zero for a polygon with no points. On equal distances the first vertex wins.
     /// </summary>
@@ -261,16 +261,16 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
     /// </summary>
     private Vector3 FindCenter(PolygonCollider2D poly)
     {
-        Vector3 PolyCenter = Vector3.zero;
+        Vector3 polyCenter = Vector3.zero;
         // For every point in the polygon
         foreach (Vector2 p in poly.points)
         {
             Vector3 worldLocalPoint = poly.transform.TransformPoint(p);
-            PolyCenter += worldLocalPoint;
+            polyCenter += worldLocalPoint;
         }
 
-        PolyCenter = PolyCenter / poly.points.Length;
-        return PolyCenter;
+        polyCenter = polyCenter / poly.points.Length;
+        return polyCenter;
     }
     #endregion
 
@@ -286,7 +286,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
         /// </summary>
         public float distance;
         public Vector2 hingeAnchor;
-        public Vector2 hingeAncherConnected;
+        public Vector2 hingeConnectedAnchor;
     }
     #endregion
     
