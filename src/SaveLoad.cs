@@ -69,11 +69,11 @@ public class SaveLoad : MonoBehaviour {
 		if (File.Exists (Application.persistentDataPath + "/" + scoreFile)) {
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Binder = new SaveDataBinder ();
-			ScoreControlClass gdl;
+			ScoreControlClass sdl;
 			using (FileStream fs = File.Open(Application.persistentDataPath + "/"+scoreFile, FileMode.Open)) {
-				gdl = (ScoreControlClass)bf.Deserialize (fs);
+				sdl = (ScoreControlClass)bf.Deserialize (fs);
 			}
-			return gdl.score;
+			return sdl.score;
 		}
 		// With no score file yet, the score is 0.
 		return 0;
