@@ -17,14 +17,11 @@ public class SceneControlManager : MonoBehaviour {
 	/// </summary>
 	public void btnNextLevelClicked(int level)
 	{
-		int count = 0;
-	
-		count = PlayerPrefs.GetInt ("PlayCount");
+		int count = PlayerPrefs.GetInt ("PlayCount");
 		if (count%3==0 && count>0)
 		{
 
-			GoogleMobileAdsScript g=new GoogleMobileAdsScript();
-			g.ShowInterstitial();
+			new GoogleMobileAdsScript().ShowInterstitial();
 		}
 
 		level++;

@@ -177,9 +177,8 @@ public class SliceManagerHingeJointScriptNew : MonoBehaviour {
 								hingeObject.GetComponent<HingeJoint2D>().useLimits = minSliceDistance[minIndex1].hingeParentObject.useLimits;
 
 								//-----------Level 27    adding custom behavior --------------
-								int currentLevel= SceneControlManager.currentLevel;
 								// Level 27 adds CustomLevelScript2 to the rehinged piece.
-								if(currentLevel == 27)
+								if(SceneControlManager.currentLevel == 27)
 								{
 									hingeObject.AddComponent<CustomLevelScript2>();
 								}

@@ -147,8 +147,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour
 										minIndex=m;
 									}
 									PolygonCollider2D inner=minSliceDistance[m].hingeObject.GetComponent<PolygonCollider2D>();
-									string name=minSliceDistance[m].hingeObject.name;
-									Debug.Log("name : "+ name+ ", max : "+ inner.bounds.max + ",min : "+ inner.bounds.min +",center : "+ inner.bounds.center + ",extents: "+inner.bounds.extents);									
+									Debug.Log("name : "+ minSliceDistance[m].hingeObject.name+ ", max : "+ inner.bounds.max + ",min : "+ inner.bounds.min +",center : "+ inner.bounds.center + ",extents: "+inner.bounds.extents);									
 								}
 								
 								GameObject g = minSliceDistance[minIndex].hingeObject;
@@ -208,8 +207,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour
 		foreach(Vector2 p in poly.points)
 		{
 			
-			Vector3 result=poly.transform.TransformPoint(p);
-			center+=result;
+			center+=poly.transform.TransformPoint(p);
 		}
 		// Divides by zero when the collider has no points.
 		return center/poly.points.Length; 

@@ -265,12 +265,10 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour
         // For every point in the polygon
         foreach (Vector2 p in poly.points)
         {
-            Vector3 worldLocalPoint = poly.transform.TransformPoint(p);
-            polyCenter += worldLocalPoint;
+            polyCenter += poly.transform.TransformPoint(p);
         }
 
-        polyCenter = polyCenter / poly.points.Length;
-        return polyCenter;
+        return polyCenter / poly.points.Length;
     }
     #endregion
 
